@@ -2,6 +2,7 @@ using Microsoft.Extensions.Logging;
 using NLog;
 using Bravitor.Http;
 using Bravitor.Uilitity.Extensions;
+using ILogger = Microsoft.Extensions.Logging.ILogger;
 
 namespace System
 {
