@@ -22,7 +22,7 @@ namespace System
                 sl = LogManager.GetLogger("RequestLog_" + loggerName);
             if (httpResult.IsSuccessStatusCode)
             {
-                sl.Trace("{requestUrl}{requestData}{duration}{responseStatus}{result}{traceId}", httpResult.OriginalUrl,
+                sl?.Trace("{requestUrl}{requestData}{duration}{responseStatus}{result}{traceId}", httpResult.OriginalUrl,
                     httpResult.Data, httpResult.Duration, httpResult.StatusCode, httpResult.OriginalContent,traceId);
             }
             else
@@ -34,7 +34,7 @@ namespace System
                     httpResult.OriginalContent = httpResult.Message;
                 }
 
-                sl.Trace("{requestUrl}{requestData}{duration}{responseStatus}{result}{traceId}", httpResult.OriginalUrl,
+                sl?.Trace("{requestUrl}{requestData}{duration}{responseStatus}{result}{traceId}", httpResult.OriginalUrl,
                     httpResult.Data, httpResult.Duration, httpResult.StatusCode, httpResult.OriginalContent,traceId);
             }
         }
@@ -52,7 +52,7 @@ namespace System
             
             if (httpResult.IsSuccessStatusCode)
             {
-                sl.Trace("{requestUrl}{requestData}{duration}{responseStatus}{result}", httpResult.OriginalUrl,
+                sl?.Trace("{requestUrl}{requestData}{duration}{responseStatus}{result}", httpResult.OriginalUrl,
                     httpResult.Data, httpResult.Duration, httpResult.StatusCode, httpResult.OriginalContent);
             }
             else
@@ -64,7 +64,7 @@ namespace System
                     httpResult.OriginalContent = httpResult.Message;
                 }
 
-                sl.Trace("{requestUrl}{requestData}{duration}{responseStatus}{result}", httpResult.OriginalUrl,
+                sl?.Trace("{requestUrl}{requestData}{duration}{responseStatus}{result}", httpResult.OriginalUrl,
                     httpResult.Data, httpResult.Duration, httpResult.StatusCode, httpResult.OriginalContent);
             }
         }
