@@ -18,38 +18,38 @@ namespace Bravitor.Tests
             public int Qty { get; set; }
         }
 
-        private static HttpContext ContextWithBody(Stream body)
+        private static Task<Order> Read(Stream body)
         {
             var context = new DefaultHttpContext();
             context.Request.Body = body;
-            return context;
+            return context.GetRequestBodyAsync<Order>();
         }
 
-        private static HttpContext ContextWithBody(string body)
+        private static Task<Order> Read(string body)
         {
-            return ContextWithBody(new MemoryStream(Encoding.UTF8.GetBytes(body)));
+            return Read(new MemoryStream(Encoding.UTF8.GetBytes(body)));
         }
 
         [Fact]
         public async Task GetRequestBodyAsync_ReadsTheTypedObject()
         {
-            var order = await ContextWithBody("{\"Id\":\"A1\",\"Qty\":3}").GetRequestBodyAsync<Order>();
+            var order = await Read("{\"Id\":\"A1\",\"Qty\":3}");
 
             Assert.Equal("A1", order.Id);
             Assert.Equal(3, order.Qty);
-            Assert.Null(await ContextWithBody("null").GetRequestBodyAsync<Order>());
+            Assert.Null(await Read("null"));
         }
 
         [Fact]
         public async Task GetRequestBodyAsync_TellsParseFailureFromReadFailure()
         {
-            var parse = await Assert.ThrowsAsync<Exception>(() => ContextWithBody("{\"Id\":").GetRequestBodyAsync<Order>());
+            var parse = await Assert.ThrowsAsync<Exception>(() => Read("{\"Id\":"));
             Assert.Equal("GetRequestBodyAsync 解析报错", parse.Message);
             Assert.IsAssignableFrom<JsonException>(parse.InnerException);
 
             var disposed = new MemoryStream(new byte[] { 1 });
             disposed.Dispose();
-            var read = await Assert.ThrowsAsync<Exception>(() => ContextWithBody(disposed).GetRequestBodyAsync<Order>());
+            var read = await Assert.ThrowsAsync<Exception>(() => Read(disposed));
             Assert.Equal("GetRequestBodyAsync 读取报错", read.Message);
         }
     }

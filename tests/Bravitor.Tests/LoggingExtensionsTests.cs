@@ -9,8 +9,7 @@ using Xunit;
 namespace Bravitor.Tests
 {
     /// <summary>
-    /// NLog's configuration is global, so all tests that log stay in this one class and run one
-    /// after another.
+    /// NLog's configuration is global: all tests that log stay in this class, run one at a time.
     /// </summary>
     public class LoggingExtensionsTests
     {
@@ -30,7 +29,7 @@ namespace Bravitor.Tests
         {
             return new HttpResult<string>
             {
-                OriginalUrl = "http://a/", Data = "d1", Duration = 12, StatusCode = status,
+                OriginalUrl = "u", Data = "d1", Duration = 12, StatusCode = status,
                 OriginalContent = content, Message = "boom"
             };
         }
@@ -44,8 +43,8 @@ namespace Bravitor.Tests
 
             Assert.Equal(new[]
             {
-                "RequestLog_svc|requestUrl=http://a/, requestData=d1, duration=12, responseStatus=OK, result=ok, traceId=t1",
-                "RequestLog_svc|requestUrl=http://a/, requestData=d1, duration=12, responseStatus=InternalServerError, result=boom, traceId=t2"
+                "RequestLog_svc|requestUrl=u, requestData=d1, duration=12, responseStatus=OK, result=ok, traceId=t1",
+                "RequestLog_svc|requestUrl=u, requestData=d1, duration=12, responseStatus=InternalServerError, result=boom, traceId=t2"
             }, target.Logs);
             Assert.Equal("boom", failed.OriginalContent);
         }
@@ -57,7 +56,7 @@ namespace Bravitor.Tests
 
             Assert.Equal(new[]
             {
-                "PushLog_svc|requestUrl=http://a/, requestData=d1, duration=12, responseStatus=OK, result=ok"
+                "PushLog_svc|requestUrl=u, requestData=d1, duration=12, responseStatus=OK, result=ok"
             }, target.Logs);
         }
 
