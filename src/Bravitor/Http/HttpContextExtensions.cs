@@ -25,10 +25,8 @@ namespace Bravitor.Http
             }
             catch (BadHttpRequestException)
             {
-                using (var sr = new System.IO.StreamReader(httpContext.Request.Body))
-                {
-                  content  = await sr.ReadToEndAsync();
-                }
+                // The body is already used up, so a bad request is passed on as it is.
+                throw;
             }
             catch (Exception e)
             {
