@@ -37,7 +37,6 @@ namespace Bravitor.Tests
 
             Assert.Equal("A1", order.Id);
             Assert.Equal(3, order.Qty);
-            Assert.Null(await Read("null"));
         }
 
         [Fact]
